@@ -94,17 +94,17 @@ public class Program
 
 	static string Describe(GameObject g)
 	{
-		if (g.GetComponent<Text>() != null)
+		if (g.GetComponent<Text>() is Text text)
 		{
-			return " text " + g.GetComponent<Text>().text;
+			return " text " + text.text;
 		}
-		if (g.GetComponent<Slider>() != null)
+		if (g.GetComponent<Slider>() is Slider slider)
 		{
-			return " slider " + g.GetComponent<Slider>().value + " of " + g.GetComponent<Slider>().maxValue;
+			return " slider " + slider.value + " of " + slider.maxValue;
 		}
-		if (g.GetComponent<Image>() != null)
+		if (g.GetComponent<Image>() is Image image)
 		{
-			return " sprite " + g.GetComponent<Image>().sprite?.name + (g.GetComponent<Button>()?.interactable == false ? " locked" : "");
+			return " sprite " + image.sprite?.name + (g.GetComponent<Button>()?.interactable == false ? " locked" : "");
 		}
 		return g.transform.eulerAngles.z != 0 ? " rotation " + g.transform.eulerAngles.z.ToString("0.##") : "";
 	}
@@ -144,8 +144,9 @@ public class Program
 		{
 			Add("Main Camera", 0, 0, typeof(Camera));
 			var paddle = Add("Paddle", 0, -3, typeof(PaddleScript));
-			Set(paddle.GetComponent<PaddleScript>(), "_leftBlockTransform", Add("LeftBlock", -3, -3).transform);
-			Set(paddle.GetComponent<PaddleScript>(), "_rightBLockTransform", Add("RightBlock", 3, -3).transform);
+			var paddleScript = paddle.GetComponent<PaddleScript>();
+			Set(paddleScript, "_leftBlockTransform", Add("LeftBlock", -3, -3).transform);
+			Set(paddleScript, "_rightBLockTransform", Add("RightBlock", 3, -3).transform);
 			var game = Add("GameManager", 0, 0, typeof(GameManager)).GetComponent<GameManager>();
 			Set(game, "_paddle", paddle);
 			Set(game, "_ball", Add("Ball", 0, -2.7f, typeof(Rigidbody2D)));
@@ -159,13 +160,13 @@ public class Program
 		FillFields();
 	}
 
-	// What the scene holds for each serialized field still unset: an object named after it, with a component of
-	// the field's type; panels (with an Animator), buttons and star images start hidden. Sprites and clips are named after the field.
+	// Each serialized field still unset gets what a scene would hold: a sprite or clip, or an object with a component of the
+	// field's type; panels (with an Animator), buttons and star images start hidden.
 	static void FillFields()
 	{
 		foreach (var script in GameObject.Scene.ToList().SelectMany(g => g.GetComponents<MonoBehaviour>()))
 		{
-			foreach (var field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			foreach (var field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				Type type = field.FieldType;
 				string name = field.Name.TrimStart('_');

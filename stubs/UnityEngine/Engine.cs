@@ -1,10 +1,11 @@
-// A stand-in for the Unity engine (UnityEngine.dll), not Unity's code: objects, scenes, frames, input and prefs,
-// with only what src/ and host/ call, so that the game's scripts run outside Unity.
+// A stand-in for the Unity engine (UnityEngine.dll), not Unity's code: only what src/ and host/ call, so that the
+// game's scripts run outside Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -43,12 +44,8 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(original.name);
 			copy.components.Clear();
-			foreach (var component in original.components)
-			{
-				var clone = (Component)component.MemberwiseClone();
-				clone.gameObject = copy;
-				copy.components.Add(clone);
-			}
+			copy.components.AddRange(original.components.Select(c => (Component)c.MemberwiseClone()));
+			copy.components.ForEach(c => c.gameObject = copy);
 			return copy;
 		}
 	}
@@ -121,7 +118,7 @@ namespace UnityEngine
 
 		internal void Call(string methodName, params object[] arguments)
 		{
-			var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (!destroyed && method != null)
 			{
 				method.Invoke(this, method.GetParameters().Length == 0 ? null : arguments);
