@@ -15,7 +15,15 @@ public class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			Run(line);
+			// As in Unity, an error is logged and the game goes on.
+			try
+			{
+				Run(line);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine((e.InnerException ?? e).Message);
+			}
 		}
 	}
 
