@@ -115,9 +115,9 @@ public class Map_Manager : MonoBehaviour
 		int stars = PlayerPrefs.GetInt(currentLevel.ToString());
 
 
-		if (stars == 2)
+		if (stars <= 2)
 		{
-			star1.gameObject.SetActive(true);
+			star1.gameObject.SetActive(stars == 2);
 			star2.gameObject.SetActive(false);
 			star3.gameObject.SetActive(false);
 		}

@@ -53,6 +53,8 @@ public class GameTests
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
 		Assert.Equal("sound click\n", Run("button Map_Manager.ClosePlay"));
 		Assert.False(Named("Map_Manager.playPanel").active);
+		Run("button Map_Manager.OnClickLevels Level1");
+		Assert.False(Named("Map_Manager.star1").active || Named("Map_Manager.star2").active);
 		Run("button Map_Manager.ShowClose_settings");
 		Assert.True(Named("Map_Manager.settings").active);
 		Run("button Map_Manager.ShowClose_settings");
