@@ -16,7 +16,7 @@ public class MapCamera : MonoBehaviour
 
     private Camera cam;
     bool touched ;
-    Vector3 currenPos;
+    Vector3 currentPos;
     Vector3 prevPos;
     
 
@@ -28,8 +28,7 @@ public class MapCamera : MonoBehaviour
 		cam = Camera.main;
        cam.transform.position = new Vector3(cam.transform.position.x, PlayerPrefs.GetFloat("Camera"), cam.transform.position.z);
         
-        currenPos = cam.transform.position;
-        curPosition = curPosition;
+        currentPos = cam.transform.position;
 	}
 
 	public void Update()
@@ -47,9 +46,9 @@ public class MapCamera : MonoBehaviour
 		if (Input.touchCount == 1)
 		{
 			
-			var touchDelta = Input.GetTouch(0);
+			var touch = Input.GetTouch(0);
 		
-			if (touchDelta.phase == TouchPhase.Began)
+			if (touch.phase == TouchPhase.Began)
 			{
 				
                
@@ -59,22 +58,22 @@ public class MapCamera : MonoBehaviour
 
 			}
 
-			if (touchDelta.phase == TouchPhase.Moved)
+			if (touch.phase == TouchPhase.Moved)
 			{
 				
 				
 
-                curPosition = touchDelta.position;
-                currenPos = new Vector3(0, (startTouch.position - curPosition).y * speed, 0);
-                cam.transform.position = currenPos + prevPos;
+                curPosition = touch.position;
+                currentPos = new Vector3(0, (startTouch.position - curPosition).y * speed, 0);
+                cam.transform.position = currentPos + prevPos;
 
 			}
 
-            if (touchDelta.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended)
 			{
 				
 				
-                currenPos = cam.transform.position;
+                currentPos = cam.transform.position;
 			}
          
 
@@ -104,20 +103,20 @@ public class MapCamera : MonoBehaviour
             else if(Input.GetMouseButton(0))
             {
 
-                Vector2 delta = Input.mousePosition;
-                currenPos = new Vector3(0, (_prevPosition - delta).y * speed, 0);
-                cam.transform.position = currenPos + prevPos;
+                Vector2 position = Input.mousePosition;
+                currentPos = new Vector3(0, (_prevPosition - position).y * speed, 0);
+                cam.transform.position = currentPos + prevPos;
             }
             else if (Input.GetMouseButtonUp(0))
             {
                
 
-               currenPos = cam.transform.position;
+               currentPos = cam.transform.position;
             }
             else
             {
                
-               cam.transform.position = currenPos;
+               cam.transform.position = currentPos;
 
             }
             if (cam.transform.position.y < startMap)
