@@ -108,7 +108,7 @@ public class Map_Manager : MonoBehaviour
 		_playPanel.GetComponent<Animator>().SetBool("playCanvas", true);
 
 
-		levelText.text = (currentLevel).ToString();
+		levelText.text = currentLevel.ToString();
 
 
 		targetScore.text = PlayerPrefs.GetInt("TargetLevel" + currentLevel.ToString()).ToString();

@@ -114,15 +114,15 @@ public class UiManager : MonoBehaviour
 		{
 			yield return null;
 		}
-		_level.text = (LevelsManager.Instance.LevelNumber).ToString();
+		_level.text = LevelsManager.Instance.LevelNumber.ToString();
 		if (_level.text.Equals("0"))
 		{
 			_level.text = PlayerPrefs.GetInt("CurrentLevel").ToString();
 		}
 		_limit.text = LevelsManager.Instance.LimitLevel.ToString();
-		_targetstar1 = (LevelsManager.Instance.TargetStar1);
-		_targetstar2 = (LevelsManager.Instance.TargetStar2);
-		_targetstar3 = (LevelsManager.Instance.TargetStar3);
+		_targetstar1 = LevelsManager.Instance.TargetStar1;
+		_targetstar2 = LevelsManager.Instance.TargetStar2;
+		_targetstar3 = LevelsManager.Instance.TargetStar3;
 		_target.text = _targetstar1.ToString();
 		_sliderBar.maxValue = _targetstar3;
 		print(_targetstar1 + " , " + _targetstar2 + " , " + _targetstar3);
@@ -215,12 +215,12 @@ public class UiManager : MonoBehaviour
 
 		yield return new WaitForSeconds(0.5f);
 
-		int increaseI = Mathf.Max(1, Mathf.FloorToInt(GameManager.Instance.Score * 0.03f));
+		int step = Mathf.Max(1, Mathf.FloorToInt(GameManager.Instance.Score * 0.03f));
 
 		bool star1Sound = false;
 		bool star2Sound = false;
 		bool star3Sound = false;
-		for (int i = 0; i <= GameManager.Instance.Score; i += increaseI)
+		for (int i = 0; i <= GameManager.Instance.Score; i += step)
 		{
 			yield return new WaitForSeconds(time);
 			_winScore.text = i.ToString();
