@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	public void RestBallPaddle()
+	public void ResetBallPaddle()
 	{
 		_paddle.transform.position = _paddleStart;
 		_ball.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);

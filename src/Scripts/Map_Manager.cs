@@ -183,7 +183,7 @@ public class Map_Manager : MonoBehaviour
 	{
 		if (SoundManager.Instance != null)
 		{
-			SoundManager.Instance.SoundOFF();
+			SoundManager.Instance.SoundOff();
 		}
 	}
 

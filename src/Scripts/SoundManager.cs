@@ -38,7 +38,7 @@ public class SoundManager : MonoBehaviour
 		_audioSource.PlayOneShot(_brick);
 	}
 
-	public void SoundOFF()
+	public void SoundOff()
 	{
 		_audioSource.mute = true;
 		PlayerPrefs.SetInt("SoundOff", 1);

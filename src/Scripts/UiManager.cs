@@ -332,7 +332,7 @@ public class UiManager : MonoBehaviour
 	{
 		if (SoundManager.Instance != null)
 		{
-			SoundManager.Instance.SoundOFF();
+			SoundManager.Instance.SoundOff();
 		}
 	}
 
@@ -359,7 +359,7 @@ public class UiManager : MonoBehaviour
 		}
 		if (UnityAds.Instance != null && UnityAds.Instance.Result && !_watchRewarded)
 		{
-			GameManager.Instance.RestBallPaddle();
+			GameManager.Instance.ResetBallPaddle();
 			if (LevelsManager.Instance.LimitLevel < 0)
 			{
 				LevelsManager.Instance.LimitLevel = 0;
